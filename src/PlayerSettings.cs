@@ -52,6 +52,17 @@ public Fatman _fatman;
 
 			_fatman = FindObjectOfType<Fatman> ();
 			if (PlayerPrefs.HasKey ("Skin")) {
+				_skin = PlayerPrefs.GetInt("Skin");
+			}
+
+			// 0 is male and adds nothing.
+			switch (_skin) {
+			case 1: FemaleSkin(_fatman._head, _fatman._spine); break;
+			case 2: HulkSkin(_fatman._head); break;
+			case 3: SpiderSkin(_fatman._head); break;
+			case 4: IronSkin(_fatman._head); break;
+			case 5: CapSkin(_fatman._head); break;
+			case 6: DeadSkin(_fatman._head); break;
 			}
 	}
 
