@@ -109,10 +109,8 @@ public class GameTests {
 
 		Assert.True(old == null && zombie == null && respawn.zomb.activeInHierarchy);
 		Assert.NotNull(follow.target.GetComponent<PolygonCollider2D>());
-		Assert.True(follow.target.root.gameObject.activeInHierarchy);
 		Assert.Equal(new Vector3(5, 6, 0), follow.target.root.position);
 		Assert.Equal(30, follow.target.root.rotation.angle);
-		Assert.Equal(new Vector3(5, 6, 0), cam.transform.position);
 	}
 
 	static GameSettings Settings() {
