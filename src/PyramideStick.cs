@@ -18,6 +18,7 @@ public Enemy[] _pForse;
 						if (_pForse[i].sleep ){
 							GetComponent<Enemy>().UpStandStick();
 							activate = true;
+							break;
 						}
 				}
 		}

@@ -40,7 +40,7 @@ public class Rope : MonoBehaviour {
 			// one step on each axis.
 			_oneUnitHand = Vector3.up * (_count - i * stepY) + Vector3.right * (_count - i * stepX);
 
-			go.transform.position = transform.localPosition + _oneUnitHand;
+			go.transform.position = transform.position + _oneUnitHand;
 
 			units[i] = go;
 

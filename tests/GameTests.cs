@@ -314,10 +314,12 @@ public class GameTests {
 		rope._empty.AddComponent<Rigidbody2D>();
 		rope._empty.AddComponent<HingeJoint2D>();
 		rope._target = new GameObject("Weight").AddComponent<DistanceJoint2D>();
+		rope.transform.parent = new GameObject("Holder").transform;
+		rope.transform.parent.position = new Vector3(10, 0, 0);
 		Application.RunFrame();
 
 		Assert.Equal(rope.units.Select(u => u.transform), rope.gameObject.GetComponentsInChildren<Transform>().Skip(1));
-		Assert.Equal(new[] { 3f, 2f, 1f }, rope.units.Select(u => u.transform.position.y));
+		Assert.Equal(new[] { new Vector3(13, 3, 0), new Vector3(12, 2, 0), new Vector3(11, 1, 0) }, rope.units.Select(u => u.transform.position));
 		Assert.Equal(rope.units[1].GetComponent<Rigidbody2D>(), rope.units[2].GetComponent<HingeJoint2D>().connectedBody);
 		Assert.Equal(rope.units[2].GetComponent<Rigidbody2D>(), rope._target.connectedBody);
 
