@@ -25,7 +25,7 @@ public bool demo;
 			// Spin grows with squared body speed, clamped to -6 per frame (clockwise).
 			_speed = _body.velocity.sqrMagnitude * -1;
 			_speed = Mathf.Clamp(_speed, -6, 0);
-			transform.Rotate(0,0,1f * _speed);	
+			transform.Rotate(0,0,_speed);	
 		}
 		
 	}

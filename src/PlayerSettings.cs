@@ -97,7 +97,7 @@ public Fatman _fatman;
 		GameObject _goAdd;
 
 		// Each call adds a new child to the head; repeated calls stack copies.
-		_goAdd = Instantiate(_hairHulk) as GameObject;
+		_goAdd = Instantiate(_hairHulk);
 		_goAdd.transform.rotation = goHead.transform.rotation;
 		_goAdd.transform.parent = goHead.transform;
 		_goAdd.transform.localPosition = new Vector3(0f, 0.4f, 0);
@@ -109,7 +109,7 @@ public Fatman _fatman;
 	public void CapSkin(GameObject goHead){
 		GameObject _goAdd;
 
-		_goAdd = Instantiate(_capHead) as GameObject;
+		_goAdd = Instantiate(_capHead);
 		_goAdd.transform.rotation = goHead.transform.rotation;
 		_goAdd.transform.parent = goHead.transform;
 		_goAdd.transform.localPosition = new Vector3(0f, 0f, 0);
@@ -119,7 +119,7 @@ public Fatman _fatman;
 	public void DeadSkin(GameObject goHead){
 		GameObject _goAdd;
 
-		_goAdd = Instantiate(_deadEye) as GameObject;
+		_goAdd = Instantiate(_deadEye);
 		_goAdd.transform.rotation = goHead.transform.rotation;
 		_goAdd.transform.parent = goHead.transform;
 		_goAdd.transform.localPosition = new Vector3(-0.28f, 0.18f, 0);
@@ -129,7 +129,7 @@ public Fatman _fatman;
 	public void IronSkin(GameObject goHead){
 		GameObject _goAdd;
 
-		_goAdd = Instantiate(_ironHead) as GameObject;
+		_goAdd = Instantiate(_ironHead);
 		_goAdd.transform.rotation = goHead.transform.rotation;
 		_goAdd.transform.parent = goHead.transform;
 		_goAdd.transform.localPosition = new Vector3(0f, 0f, 0);
@@ -140,7 +140,7 @@ public Fatman _fatman;
 	public void SpiderSkin(GameObject goHead){
 		GameObject _goAdd;
 
-		_goAdd = Instantiate(_spiderEye) as GameObject;
+		_goAdd = Instantiate(_spiderEye);
 		_goAdd.transform.rotation = goHead.transform.rotation;
 		_goAdd.transform.parent = goHead.transform;
 		_goAdd.transform.localPosition = new Vector3(0.16f, 0.2f, 0);
@@ -150,7 +150,7 @@ public Fatman _fatman;
 	public void FemaleSkin(GameObject goHead, GameObject goSpine){
 		GameObject _goAdd;
 
-		_goAdd = Instantiate(_hairs) as GameObject;
+		_goAdd = Instantiate(_hairs);
 		// Copying the head rotation first keeps the hair aligned once parented.
 		_goAdd.transform.rotation = goHead.transform.rotation;
 		_goAdd.transform.parent = goHead.transform;

@@ -33,7 +33,7 @@ public class RespawnMenu : MonoBehaviour {
 
 		_goAdd = Instantiate(_tractor);
 		// The camera follows the child with the PolygonCollider2D, not the root.
-		FindObjectOfType<UnityStandardAssets._2D.Camera2DFollow>().target = _goAdd.gameObject.GetComponentInChildren<PolygonCollider2D>().gameObject.transform;
+		FindObjectOfType<UnityStandardAssets._2D.Camera2DFollow>().target = _goAdd.GetComponentInChildren<PolygonCollider2D>().gameObject.transform;
 		_goAdd.transform.position = new Vector3(this._point.transform.position.x, this._point.transform.position.y, 0);
 		// Spawns at _point with its rotation; z is forced to 0.
 		_goAdd.transform.rotation = _point.rotation;
