@@ -47,16 +47,16 @@ public class PlayerController : MonoBehaviour {
 		if (_wheels.Length == 0) {
 			return;
 		}
-			JointMotor2D[] _motor = new JointMotor2D[_wheels.Length];
-			WheelJoint2D[] _j = new WheelJoint2D[_wheels.Length];
+			JointMotor2D[] _motors = new JointMotor2D[_wheels.Length];
+			WheelJoint2D[] _joints = new WheelJoint2D[_wheels.Length];
 
 			for (int i = 0; i < _wheels.Length; i++) {
-				_j[i] = _wheels[i].GetComponent<WheelJoint2D>();
+				_joints[i] = _wheels[i].GetComponent<WheelJoint2D>();
 				// JointMotor2D is a struct: edit a copy, then assign it back or the joint won't
 				// change.
-				_motor[i] = _j[i].motor;
-				_motor[i].motorSpeed = speed;
-				_j[i].motor = _motor[i];
+				_motors[i] = _joints[i].motor;
+				_motors[i].motorSpeed = speed;
+				_joints[i].motor = _motors[i];
 			}
 	}
 

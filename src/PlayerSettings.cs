@@ -155,10 +155,10 @@ public Fatman _fatman;
 		_goAdd.transform.rotation = goHead.transform.rotation;
 		_goAdd.transform.parent = goHead.transform;
 		_goAdd.transform.localPosition = new Vector3(0f, 0f, 0);
-		Transform[] _hiersBones = _goAdd.GetComponentsInChildren<Transform>();
+		Transform[] _hairBones = _goAdd.GetComponentsInChildren<Transform>();
 
 		// Every hinge in the hair hooks to the head body so the hair hangs from it.
-		foreach (Transform item in _hiersBones) {
+		foreach (Transform item in _hairBones) {
 			if (item.GetComponent<HingeJoint2D>() != null) {
 					item.GetComponent<HingeJoint2D>().connectedBody = goHead.GetComponent<Rigidbody2D>(); 
 			}

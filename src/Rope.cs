@@ -29,7 +29,7 @@ public class Rope : MonoBehaviour {
 	void AddRope(){
 
 		GameObject go;
-		Vector3 _oneUnitHand;
+		Vector3 _unitOffset;
 
 
 
@@ -38,9 +38,9 @@ public class Rope : MonoBehaviour {
 			go.transform.parent = this.gameObject.transform;
 			// For i=0 with _count=4 and steps 1 the offset is (4,4); each later unit moves back
 			// one step on each axis.
-			_oneUnitHand = Vector3.up * (_count - i * stepY) + Vector3.right * (_count - i * stepX);
+			_unitOffset = Vector3.up * (_count - i * stepY) + Vector3.right * (_count - i * stepX);
 
-			go.transform.position = transform.position + _oneUnitHand;
+			go.transform.position = transform.position + _unitOffset;
 
 			units[i] = go;
 
