@@ -6,7 +6,7 @@ public class CamEffect : MonoBehaviour {
 		Application.LoadLevel (Application.loadedLevel);
 	}
 
-	// The black screen itself is drawing; the vehicle goes on to the level's respawn.
+	// Drawing the black screen is the renderer's part; the vehicle goes on to the level's respawn.
 	public void PlayScreenBlack(GameObject _vehicle){
 		FindObjectOfType<RespawnMenu>().RespawnTracktor(_vehicle);
 	}
