@@ -85,7 +85,6 @@ namespace UnityEngine {
 		public string tag = "Untagged";
 		public int layer;
 		public Transform transform { get; }
-		public GameObject gameObject => this;
 		public bool activeInHierarchy => _active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 
 		public GameObject(string name = "GameObject") {
